@@ -354,15 +354,16 @@ public class GameDataCenter
 
     /// <summary>
     /// The achievement's reward price is paid only on the first unlock. The open check must stay
-    /// before the flag is set, or the reward is never paid.
+    /// before the flag is set, or the reward is never paid; the flag is set before paying, since
+    /// the reward passes through AddMoney, which would unlock achievement 4 again.
     /// </summary>
     public void SetAchieveOpen(int achieveID)
     {
-        if (!GetAchieveOpen(achieveID))
+        bool wasOpen = GetAchieveOpen(achieveID);
+        mData.SetBool("Achieve_Open_" + achieveID, true);
+        if (!wasOpen)
         {
             AddMoney(FormManager.GetPrice("Achieve_" + achieveID));
         }
-
-        mData.SetBool("Achieve_Open_" + achieveID, true);
     }
 }
