@@ -1,0 +1,148 @@
+// The tables and the two save files: GameDataCenter, GameData, FormManager, OStringTable and OOFormArray as the game calls them.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TablesTests : Fresh
+{
+    static GameDataCenter Data { get { return GameDataCenter.mInstance; } }
+    string SavePath(string name) { return Path.Combine(Folder, name); }
+
+    [Fact]
+    public void ProgressSurvivesARestart()
+    {
+        Boot();
+        Data.AddMoney(321);
+        Data.mData.mCurrentLevel = 7;
+        Data.SetPlayerTypeLevel(3, 2, 4);
+        Data.mData.SetBool("OpenHero_3", true);
+        Data.Save();
+        Boot();
+        Assert.Equal(321, Data.mData.mMoney);
+        Assert.Equal(7, Data.mData.mCurrentLevel);
+        Assert.Equal(4, Data.GetPlayerTypeLevel(3, 2));
+        Assert.True(Data.mData.GetBool("OpenHero_3", false));
+        Assert.True(Data.mData.GetBool("OpenHero_2", false));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AFormChangedOutsideTheGameGivesWayToTheDefaults()
+    {
+        Boot();
+        Data.SetPlayerTypeLevel(2, 2, 5);
+        Data.Save();
+        File.AppendAllText(SavePath("FormSave.txt"), "x");
+        Boot();
+        Assert.Equal(1, Data.GetPlayerTypeLevel(2, 2));
+        Assert.True(Data.mData.GetBool("OpenHero_2", false));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ASaveFromAnotherDeviceGivesWayToTheDefaults()
+    {
+        Boot();
+        Data.AddMoney(500);
+        Data.Save();
+        string xml = File.ReadAllText(SavePath("Save.txt"));
+        File.WriteAllText(SavePath("Save.txt"), xml.Replace(Data.mData.mSKey, "another-device"));
+        Boot();
+        Assert.Equal(0, Data.mData.mMoney);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DeleteSaveStartsOver()
+    {
+        Boot();
+        Data.AddMoney(500);
+        Data.SetPlayerTypeLevel(2, 3, 3);
+        Data.Save();
+        Data.DeleteSave();
+        Assert.Equal(0, Data.mData.mMoney);
+        Assert.Equal(1, Data.GetPlayerTypeLevel(2, 3));
+        Boot();
+        Assert.Equal(0, Data.mData.mMoney);
+        NoErrors();
+    }
+
+    [Fact]
+    public void FormManagerAnswersFromTheTables()
+    {
+        Boot();
+        OOFormArray enemies = OOFormArray.ReadFormAsset("OOForm/EnemyList");
+        CEnemy bomber = FormManager.GetEnemy(4, 3);
+        Assert.Equal((int)(enemies.GetInt(1, 4) + 2 * enemies.GetFloat(2, 4)), bomber.mHP);
+        Assert.Equal(enemies.GetInt(9, 4), bomber.mHurtRange);
+        Assert.Null(FormManager.GetEnemy(enemies.mLineCount));
+
+        Assert.Equal(new[] { 3, 4 }, FormManager.GetHero(2, 1).mSkillList.ToArray());
+        Assert.Null(FormManager.GetHero(2, 6));
+        Assert.True(FormManager.GetHeroProperty(2, 2, 9) > FormManager.GetHeroProperty(2, 2, 1));
+        Assert.Equal(-1, FormManager.GetHeroProperty(2, 2, 10));
+        Assert.Equal(-1, FormManager.GetHeroProperty(2, 4, 1));
+
+        OOFormArray skills = OOFormArray.ReadFormAsset("OOForm/SkillList");
+        CSkill stomp = FormManager.GetSkill(4, 9);
+        Assert.Equal(skills.GetFloat("arg1", "Skill_4_9"), (float)stomp.mArgs["arg1"]);
+        Assert.Equal(skills.GetFloat("freeze", "Skill_4_9"), stomp.mFreezeTime);
+        Assert.Equal("2", stomp.mArgs["event"]);
+        Assert.Null(FormManager.GetSkill(1, 10));
+
+        Assert.Equal(OOFormArray.ReadFormAsset("OOForm/PriceTable").GetInt("price", "Hero_Lv_3"), FormManager.GetPrice("Hero_Lv_3"));
+        Assert.Equal(int.MaxValue, FormManager.GetPrice("Hero_Lv_9"));
+        Assert.False(Data.AddMoney(-FormManager.GetPrice("Hero_Lv_9")));
+        Assert.Equal(OOFormArray.ReadFormAsset("OOForm/LevelAward").GetInt(0, 50), FormManager.GetLevelAward(50));
+        Assert.Equal(0, FormManager.GetLevelAward(51));
+        Assert.Contains(FormManager.GetRandomTips(), Tips());
+        NoErrors();
+    }
+
+    static string[] Tips()
+    {
+        string[] tips = new string[9];
+        for (int i = 0; i < 9; i++) tips[i] = OStringTable.GetString("GameTips_" + (i + 1));
+        return tips;
+    }
+
+    [Fact]
+    public void StringTableAnswersInTheLanguageSet()
+    {
+        Boot();
+        OOFormArray table = OOFormArray.ReadFormAsset("OOForm/StringTable");
+        Assert.Equal(table.GetString("Chinese", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        OStringTable.mSet = SystemLanguage.English;
+        Assert.Equal(table.GetString("English", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        OStringTable.mSet = SystemLanguage.Unknown;
+        Application.systemLanguage = SystemLanguage.Unknown;
+        Assert.Equal(table.GetString("English", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        Assert.True(OStringTable.HasString("Dialog_OK"));
+        Assert.False(OStringTable.HasString("HeroInfo_2_5_full"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void FormTextReadsBackWithCommentsSkippedAndMissingCellsEmpty()
+    {
+        OOFormArray form = OOFormArray.GetForm("key\tvalue\r\n//note\nA\t3\nB\n");
+        Assert.Equal(2, form.GetLine("A"));
+        Assert.Equal(-1, form.GetLine("C"));
+        Assert.Equal("", form.GetString("value", "B"));
+        Assert.Equal(0, form.GetInt("value", "B"));
+        Assert.False(form.GetBool("value", "B"));
+        form.SetInt(7, 1, "B");
+        OOFormArray again = OOFormArray.GetForm(form.ToString());
+        Assert.Equal(7, again.GetInt("value", "B"));
+        Assert.Equal(3, again.GetInt(1, again.GetLine("A")));
+        Assert.Equal(1, again.GetRow("value"));
+        Assert.Equal(-1, again.GetRow("none"));
+
+        Boot();
+        Assert.Equal(-1, Data.mData.GetInt("NoSuchKey", -1));
+        Assert.True(Data.mData.GetBool("NoSuchFlag", true));
+        Assert.NotNull(FormManager.GetSkill(1, 1));
+        Assert.Null(FormManager.GetSkill(0, 0));
+        NoErrors();
+    }
+}
