@@ -39,12 +39,6 @@ public static class BattleScenes
         return clip;
     }
 
-    static void Put(Transform t, Transform parent, float x, float y, float z = 0)
-    {
-        t.parent = parent;
-        t.localPosition = new Vector3(x, y, z);
-    }
-
     /// <summary>A unit's labels and its animated body Child_Animation (renderer with a "body" part, animation, control of type C).</summary>
     static C Body<C>(Component unit, params string[] labels) where C : SpriteAnimationControl
     {
@@ -133,8 +127,8 @@ public static class BattleScenes
         gm.mBackground = back.AddComponent<TextureBackground>();
         gm.mForeground = Make.Add<UITexture>("mForeground", field, 0, -240).gameObject.AddComponent<TextureBackground>();
         gm.mForeground.transform.localPosition += new Vector3(0, 0, -300);
-        Put(gm.mBackgroundFar.transform, field, 0, 100, 200);
-        Put(gm.Sprite_ShiFaQuan.transform, field, 0, 0, -50);
+        Make.Put(gm.mBackgroundFar.transform, field, 0, 100, 200);
+        Make.Put(gm.Sprite_ShiFaQuan.transform, field, 0, 0, -50);
         gm.Sprite_ShiFaQuan.alpha = 0;
         for (int i = 0; i < 3; i++) Make.Add<FogLogic>("Fog_" + i, field).gameObject.AddComponent<UITexture>();
 
@@ -146,22 +140,22 @@ public static class BattleScenes
         gm.mLevelScript = level;
         Make.Add<GUIGuideGameMain>("GUIGuideGameMain", go.transform);
 
-        Put(level.Label_Timer.transform, ui, 300, 290);
-        Put(gm.Slider_TimeLine.transform, ui, 0, 290);
-        Put(gm.Label_Playing_Level.transform, ui, -400, 290);
-        Put(gm.Label_Coin.transform, ui, 400, 290);
-        Put(gm.Label_Count.transform, ui, 0, 100);
-        Put(gm.Sprite_Count.transform, ui, 0, 100);
-        Put(gm.Panel_Skill_Btns, ui, 0, -320);
-        Put(gm.Texture_Mask.transform, ui, 0, 0, -900);
+        Make.Put(level.Label_Timer.transform, ui, 300, 290);
+        Make.Put(gm.Slider_TimeLine.transform, ui, 0, 290);
+        Make.Put(gm.Label_Playing_Level.transform, ui, -400, 290);
+        Make.Put(gm.Label_Coin.transform, ui, 400, 290);
+        Make.Put(gm.Label_Count.transform, ui, 0, 100);
+        Make.Put(gm.Sprite_Count.transform, ui, 0, 100);
+        Make.Put(gm.Panel_Skill_Btns, ui, 0, -320);
+        Make.Put(gm.Texture_Mask.transform, ui, 0, 0, -900);
         gm.Texture_Mask.alpha = 0;
         gm.Texture_Mask.gameObject.SetActive(false);
 
         Transform pause = Panel(gm.Panel_Pause, ui, "Paused", "OnResumeGame:Resume", "OnBack:Map");
         Radio(pause, go, 40, "ActiveSound", gm.Sound_Open, gm.Sound_Close);
         Radio(pause, go, -40, "ActiveMusic", gm.Music_Open, gm.Music_Close);
-        Put(gm.Label_Win_Earn_Money.transform, Panel(gm.Panel_Win, ui, "Victory", "OnNextLevel:Next level", "OnRePlay:Replay"), 0, 40);
-        Put(gm.Label_Lose_Earn_Money.transform, Panel(gm.Panel_Lose, ui, "Defeat", "OnRePlay:Replay", "OnBack:Map"), 0, 40);
+        Make.Put(gm.Label_Win_Earn_Money.transform, Panel(gm.Panel_Win, ui, "Victory", "OnNextLevel:Next level", "OnRePlay:Replay"), 0, 40);
+        Make.Put(gm.Label_Lose_Earn_Money.transform, Panel(gm.Panel_Lose, ui, "Defeat", "OnRePlay:Replay", "OnBack:Map"), 0, 40);
         Panel(gm.Panel_Relife, ui, "Revive the tower?", "OnSureRelifeMoney:Revive", "OnCloseRelife:Close");
         foreach (GameObject panel in new[] { gm.Panel_Pause, gm.Panel_Win, gm.Panel_Lose, gm.Panel_Relife }) panel.SetActive(false);
     }
@@ -169,12 +163,12 @@ public static class BattleScenes
     /// <summary>A panel in front of the battle with its title and a captioned button per GameManager message ("message:caption"), each named after its message.</summary>
     static Transform Panel(GameObject panel, Transform ui, string title, params string[] buttons)
     {
-        Put(panel.transform, ui, 0, 0, -1000);
+        Make.Put(panel.transform, ui, 0, 0, -1000);
         Make.Label("Label_Title", panel.transform, title, 0, 150);
         for (int i = 0; i < buttons.Length; i++)
         {
             string[] b = buttons[i].Split(':');
-            Make.Label("Label", Make.Button(b[0], panel.transform, ui.parent.gameObject, b[0], -120 + 240 * i, -150).transform, b[1]);
+            Make.Button(b[0], panel.transform, ui.parent.gameObject, b[0], -120 + 240 * i, -150, b[1]);
         }
         return panel.transform;
     }
@@ -185,7 +179,7 @@ public static class BattleScenes
         Transform group = Make.Obj(function, panel, 0, y).transform;
         for (int i = 0; i < boxes.Length; i++)
         {
-            Put(boxes[i].transform, group, -60 + 120 * i, 0);
+            Make.Put(boxes[i].transform, group, -60 + 120 * i, 0);
             Make.Box(boxes[i].gameObject, 100, 60);
             boxes[i].radioButtonRoot = group;
             boxes[i].eventReceiver = receiver;

@@ -11,29 +11,7 @@ public static class ChooseScenes
         Engine.RegisterScene("LevelUp2", BuildLevelUp);
     }
 
-    /// <summary>The screen's UIRoot, scaled by AutoScale.</summary>
-    static Transform Root()
-    {
-        UIRoot root = Make.Add<UIRoot>("UIRoot");
-        root.gameObject.AddComponent<AutoScale>();
-        return root.transform;
-    }
-
-    /// <summary>A button sending fn to target, with a caption label.</summary>
-    static GameObject Btn(string name, Transform parent, GameObject target, string fn, float x, float y, string caption, float w = 100, float h = 60)
-    {
-        GameObject go = Make.Button(name, parent, target, fn, x, y, w, h);
-        Make.Label("Label", go.transform, caption);
-        return go;
-    }
-
     static void Set(object o, string field, object value) { o.GetType().GetField(field).SetValue(o, value); }
-
-    static void Put(Component c, Transform parent, float x, float y, float z = 0)
-    {
-        c.transform.parent = parent;
-        c.transform.localPosition = new Vector3(x, y, z);
-    }
 
     /// <summary>The four heroes' idle clips (AnimationGroup/Hero_1..4), in hero order.</summary>
     static SpriteAnimationClip[] Idles()
@@ -56,7 +34,7 @@ public static class ChooseScenes
     /// <summary>Four hero cards (picture, lock, and a group with the background toggle, two skill checkboxes and the upgrade button), runes with their dialog, Go, skill help, the new-hero banner, the guide.</summary>
     static void BuildChoose()
     {
-        GUIChooseManager m = Make.Add<GUIChooseManager>("GUIChoose", Root());
+        GUIChooseManager m = Make.Add<GUIChooseManager>("GUIChoose", Make.Root());
         Transform t = m.transform;
         GameObject go = m.gameObject;
         for (int h = 1; h <= 4; h++)
@@ -68,7 +46,7 @@ public static class ChooseScenes
             {
                 Set(m, "mHeroLock_" + h, Make.Add<UITexture>("Texture_Lock_" + h, t, x, 90));
                 Set(m, "HeroGroup_" + h, new[] { group.gameObject });
-                Btn("Texture_BG_" + h, group, go, "OnSelectHero", 0, 90, "Hero " + h, 200, 200);
+                Make.Button("Texture_BG_" + h, group, go, "OnSelectHero", 0, 90, "Hero " + h, 200, 200);
             }
             for (int k = 0; k < 2; k++)
             {
@@ -84,33 +62,33 @@ public static class ChooseScenes
                 help.mSkillID = id;
                 help.mManager = m;
             }
-            Btn("IBtn_UpGrade_" + h, group, go, "OnUpGradeHero", 0, -140, "Upgrade");
+            Make.Button("IBtn_UpGrade_" + h, group, go, "OnUpGradeHero", 0, -140, "Upgrade");
             if (h > 2) group.gameObject.SetActive(false);
         }
         m.Rune_Btn = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            m.Rune_Btn[i] = Btn("IBtn_Item_" + (i + 1), t, go, "ShowItemInfo", new[] { -190, -65, 55, 190 }[i], -250, "Rune " + (i + 1));
+            m.Rune_Btn[i] = Make.Button("IBtn_Item_" + (i + 1), t, go, "ShowItemInfo", new[] { -190, -65, 55, 190 }[i], -250, "Rune " + (i + 1));
             Make.Add<UISprite>("Background", m.Rune_Btn[i].transform).color = Color.gray;
         }
-        Btn("IBtn_Go", t, go, "OnGo", 380, -250, "Go");
-        Btn("OnBack", t, go, "OnBack", -420, 280, "Back");
+        Make.Button("IBtn_Go", t, go, "OnGo", 380, -250, "Go");
+        Make.Button("OnBack", t, go, "OnBack", -420, 280, "Back");
 
         m.Texture_Mask = Make.Button("Texture_Mask", t, go, "OnHideItemInfo", 0, 0, 960, 640);
         m.Texture_Mask.transform.localPosition = new Vector3(0, 0, -10);
         m.Panel_Dialog = Make.Obj("Panel_Dialog", t);
-        m.IBtn_Buy = Btn("IBtn_Buy", m.Panel_Dialog.transform, go, "OnBuyRune", 0, -100, "Buy");
+        m.IBtn_Buy = Make.Button("IBtn_Buy", m.Panel_Dialog.transform, go, "OnBuyRune", 0, -100, "Buy");
         m.IBtn_Buy.transform.localPosition = new Vector3(0, -100, -20);
         m.Panel_Skill_Help = Make.Button("Panel_Skill_Help", t, go, "OnHideSkillHelp", 0, 0, 960, 640);
         m.Panel_Skill_Help.transform.localPosition = new Vector3(0, 0, -30);
         Make.Fill(m);
         m.Texture_Dialog.transform.parent = m.Panel_Dialog.transform;
-        Put(m.Label_Dialog_Text, m.Panel_Dialog.transform, 0, 40);
+        Make.Put(m.Label_Dialog_Text, m.Panel_Dialog.transform, 0, 40);
         m.Panel_Item_Info.transform.parent = m.Panel_Dialog.transform;
-        Put(m.Label_Item_Money, m.Panel_Item_Info.transform, 20, 0);
-        Put(m.Sprite_Money, m.Panel_Item_Info.transform, -20, 0);
-        Put(m.Sprite_Skill_Icon, m.Panel_Skill_Help.transform, 0, 60);
-        Put(m.Label_Skill_Help, m.Panel_Skill_Help.transform, 0, -20);
+        Make.Put(m.Label_Item_Money, m.Panel_Item_Info.transform, 20, 0);
+        Make.Put(m.Sprite_Money, m.Panel_Item_Info.transform, -20, 0);
+        Make.Put(m.Sprite_Skill_Icon, m.Panel_Skill_Help.transform, 0, 60);
+        Make.Put(m.Label_Skill_Help, m.Panel_Skill_Help.transform, 0, -20);
         m.Texture_Mask.SetActive(false);
         m.Panel_Dialog.SetActiveRecursively(false);
         m.Panel_Skill_Help.SetActive(false);
@@ -121,8 +99,8 @@ public static class ChooseScenes
         Make.Box(banner.gameObject, 960, 640);
         banner.mAnimationHero = Renderer("Hero", banner.transform, 0, 0).gameObject.AddComponent<SpriteAnimation>();
         banner.Animation_Idle = Idles();
-        Put(banner.Label_Title, banner.transform, 0, 250);
-        Put(banner.Label_Name, banner.transform, 0, -200);
+        Make.Put(banner.Label_Title, banner.transform, 0, 250);
+        Make.Put(banner.Label_Name, banner.transform, 0, -200);
 
         Make.Add<GUIGuideChoose>("GUIGuideChoose", t);
     }
@@ -130,7 +108,7 @@ public static class ChooseScenes
     /// <summary>GUILvUp with the hero picture, one panel per hero (property buttons, values, bars now and next), upgrade, shop, back, next and previous hero, the guide.</summary>
     static void BuildLevelUp()
     {
-        LevelUpManager m = Make.Add<LevelUpManager>("GUILvUp", Root());
+        LevelUpManager m = Make.Add<LevelUpManager>("GUILvUp", Make.Root());
         Transform t = m.transform;
         GameObject go = m.gameObject;
         m.Label_Money = Make.Label("Label_Money", t, "", 250, 280);
@@ -158,19 +136,19 @@ public static class ChooseScenes
                 GUIPropertyBtn btn = b.AddComponent<GUIPropertyBtn>();
                 btn.mHeroID = h;
                 btn.mHeroLevelType = k + 1;
-                Put(p.transform.Find("Label_" + stats[k] + "_Value"), p.transform, 0, y);
-                Put(p.transform.Find("Bar_" + stats[k] + "_Current"), p.transform, 120, y);
-                Put(p.transform.Find("Bar_" + stats[k] + "_Next"), p.transform, 120, y, 1);
+                Make.Put(p.transform.Find("Label_" + stats[k] + "_Value"), p.transform, 0, y);
+                Make.Put(p.transform.Find("Bar_" + stats[k] + "_Current"), p.transform, 120, y);
+                Make.Put(p.transform.Find("Bar_" + stats[k] + "_Next"), p.transform, 120, y, 1);
             }
             Set(m, "SpriteIcon_Hero_" + h, icons);
             m.Panel_Hero_X[h - 1] = p.gameObject;
             p.gameObject.SetActiveRecursively(false);
         }
-        Btn("IBtn_UpGrade", t, go, "OnUpgrade", 380, -250, "Upgrade");
-        Btn("IBtn_Open_Shop", t, go, "OnAddMoney", 380, 280, "Shop");
-        Btn("IBtn_Back", t, go, "OnBack", -420, 280, "Back");
-        Btn("OnPreviousHero", t, go, "OnPreviousHero", -400, 50, "<");
-        Btn("OnNextHero", t, go, "OnNextHero", -100, 50, ">");
+        Make.Button("IBtn_UpGrade", t, go, "OnUpgrade", 380, -250, "Upgrade");
+        Make.Button("IBtn_Open_Shop", t, go, "OnAddMoney", 380, 280, "Shop");
+        Make.Button("IBtn_Back", t, go, "OnBack", -420, 280, "Back");
+        Make.Button("OnPreviousHero", t, go, "OnPreviousHero", -400, 50, "<");
+        Make.Button("OnNextHero", t, go, "OnNextHero", -100, 50, ">");
         Make.Add<GUIGuideLevelUp>("GUIGuideLevelUp", t);
     }
 }

@@ -51,6 +51,28 @@ public static class Make
         return go;
     }
 
+    /// <summary>The same with a caption label.</summary>
+    public static GameObject Button(string name, Transform parent, GameObject target, string function, float x, float y, string caption, float w = 100, float h = 60)
+    {
+        GameObject go = Button(name, parent, target, function, x, y, w, h);
+        Label("Label", go.transform, caption);
+        return go;
+    }
+
+    /// <summary>A screen's UIRoot, scaled by AutoScale.</summary>
+    public static Transform Root()
+    {
+        UIRoot root = Add<UIRoot>("UIRoot");
+        root.gameObject.AddComponent<AutoScale>();
+        return root.transform;
+    }
+
+    public static void Put(Component c, Transform parent, float x, float y, float z = 0)
+    {
+        c.transform.parent = parent;
+        c.transform.localPosition = new Vector3(x, y, z);
+    }
+
     public static Collider Box(GameObject go, float w, float h)
     {
         Collider c = go.AddComponent<Collider>();

@@ -28,37 +28,21 @@ public static class MenuScenes
         Engine.RegisterScene("Achieve", Achieve);
     }
 
-    /// <summary>The screen's UIRoot, scaled by AutoScale.</summary>
-    static Transform Root()
-    {
-        UIRoot root = Make.Add<UIRoot>("UIRoot");
-        root.gameObject.AddComponent<AutoScale>();
-        return root.transform;
-    }
-
-    /// <summary>A button sending fn to target, named after fn unless named, with a caption label.</summary>
-    static GameObject Btn(Transform parent, GameObject target, string fn, float x, float y, string caption, string name = null, float w = 140, float h = 60)
-    {
-        GameObject go = Make.Button(name ?? fn, parent, target, fn, x, y, w, h);
-        Make.Label("Label", go.transform, caption);
-        return go;
-    }
-
     static void Title()
     {
-        TitleManager title = Make.Script<TitleManager>("Title", Root());
+        TitleManager title = Make.Script<TitleManager>("Title", Make.Root());
         Transform t = title.transform;
-        Btn(t, t.gameObject, "OnBtnStart", 0, -40, "Start", null, 200, 80);
+        Make.Button("OnBtnStart", t, t.gameObject, "OnBtnStart", 0, -40, "Start", 200, 80);
         string[] fns = { "OnShowHelp", "OnBtnOption", "OnOpenAbout", "OnBtnRate", "OnBtnMoreGame", "OnShowAchieve" };
         string[] captions = { "Help", "Options", "About", "Rate", "More games", "Achievements" };
-        for (int i = 0; i < fns.Length; i++) Btn(t, t.gameObject, fns[i], -375 + 150 * i, -250, captions[i]);
-        Btn(t, t.gameObject, "OnBtnQuitGame", 400, 270, "Quit");
-        Btn(t, t.gameObject, "OnTest", -400, 270, "Delete save");
+        for (int i = 0; i < fns.Length; i++) Make.Button(fns[i], t, t.gameObject, fns[i], -375 + 150 * i, -250, captions[i], 140, 60);
+        Make.Button("OnBtnQuitGame", t, t.gameObject, "OnBtnQuitGame", 400, 270, "Quit", 140, 60);
+        Make.Button("OnTest", t, t.gameObject, "OnTest", -400, 270, "Delete save", 140, 60);
 
         GameObject about = title.Panel_About;
         about.transform.localPosition = new Vector3(0, 0, -100);
         Make.Label("Label_About", about.transform, "Defend the tower", 0, 100);
-        Btn(about.transform, t.gameObject, "OnCloseAbout", 0, 0, "", null, 960, 640);
+        Make.Button("OnCloseAbout", about.transform, t.gameObject, "OnCloseAbout", 0, 0, "", 960, 640);
         about.SetActive(false);
 
         GUITitleOption option = Make.Script<GUITitleOption>("Panel_Option", t);
@@ -78,13 +62,13 @@ public static class MenuScenes
             Make.Box(box.gameObject, 160, 60);
             Make.Label("Label", box.transform, group + (i % 2 == 0 ? " on" : " off"));
         }
-        Btn(option.transform, option.gameObject, "OnCloseOption", 0, -160, "Close");
+        Make.Button("OnCloseOption", option.transform, option.gameObject, "OnCloseOption", 0, -160, "Close", 140, 60);
         option.gameObject.SetActive(false);
     }
 
     static void Help()
     {
-        GUIHelpManager help = Make.Add<GUIHelpManager>("Help", Root());
+        GUIHelpManager help = Make.Add<GUIHelpManager>("Help", Make.Root());
         help.Panel_Help = Make.Obj("Panel_Help", help.transform).transform;
         help.Texture_Frame = Make.Add<UITexture>("Texture_Frame", help.transform).gameObject;
         help.Texture_Frame.SetActive(false);
@@ -92,7 +76,7 @@ public static class MenuScenes
 
     static void GameMap()
     {
-        Transform ui = Root();
+        Transform ui = Make.Root();
         GUIDragMap drag = Make.Add<GUIDragMap>("Map", ui);
         GameObject map = drag.gameObject;
         Make.Box(map, 2280, 1540);
@@ -113,7 +97,7 @@ public static class MenuScenes
         GameObject m = manager.gameObject;
         m.transform.localPosition = new Vector3(0, 0, -10);
         manager.mDragMap = drag;
-        manager.Btn_Play = Btn(Make.Obj("Anchor_Right", m.transform, 480).transform, m, "OnPlay", 110, 0, "Play", "Btn_Play", 200, 100);
+        manager.Btn_Play = Make.Button("Btn_Play", Make.Obj("Anchor_Right", m.transform, 480).transform, m, "OnPlay", 110, 0, "Play", 200, 100);
         manager.Texture_Mask = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
@@ -127,20 +111,20 @@ public static class MenuScenes
         GUIMapDragLogic logic = map.AddComponent<GUIMapDragLogic>();
         logic.mManager = manager;
         logic.Btns_Hide = new[] {
-            Btn(m.transform, m, "OnBack", -400, 270, "Back"),
-            Btn(m.transform, m, "OnShopBtn", 400, 270, "Shop"),
-            Btn(m.transform, m, "OnAchieveBtn", 250, 270, "Achievements"),
-            Btn(m.transform, m, "OnBtnLvUp", -400, -270, "Upgrade") };
+            Make.Button("OnBack", m.transform, m, "OnBack", -400, 270, "Back", 140, 60),
+            Make.Button("OnShopBtn", m.transform, m, "OnShopBtn", 400, 270, "Shop", 140, 60),
+            Make.Button("OnAchieveBtn", m.transform, m, "OnAchieveBtn", 250, 270, "Achievements", 140, 60),
+            Make.Button("OnBtnLvUp", m.transform, m, "OnBtnLvUp", -400, -270, "Upgrade", 140, 60) };
     }
 
     static void Shop()
     {
-        GUIShopManager shop = Make.Script<GUIShopManager>("GUIShop", Root());
+        GUIShopManager shop = Make.Script<GUIShopManager>("GUIShop", Make.Root());
         GameObject s = shop.gameObject;
         shop.Label_Money.transform.localPosition = new Vector3(300, 270, 0);
         int[] coins = { 200, 600, 1500, 4000, 8000 };
-        for (int i = 0; i < coins.Length; i++) Btn(s.transform, s, "BuyMoney", -320 + 160 * i, 0, coins[i] + " coins", "BuyMoney_" + (i + 1), 140, 100);
-        Btn(s.transform, s, "OnBack", -400, 270, "Back");
+        for (int i = 0; i < coins.Length; i++) Make.Button("BuyMoney_" + (i + 1), s.transform, s, "BuyMoney", -320 + 160 * i, 0, coins[i] + " coins", 140, 100);
+        Make.Button("OnBack", s.transform, s, "OnBack", -400, 270, "Back", 140, 60);
         Make.Label("Label_Tips", s.transform, "", 0, -250).gameObject.AddComponent<GUILabelText>().mKey = "GameTips_8";
         shop.Panel_Mask.transform.localPosition = new Vector3(0, 0, -100);
         Make.Box(shop.Panel_Mask, 960, 640);
@@ -149,9 +133,9 @@ public static class MenuScenes
 
     static void Achieve()
     {
-        GUIAchieveManager achieve = Make.Add<GUIAchieveManager>("GUIAchieve", Root());
+        GUIAchieveManager achieve = Make.Add<GUIAchieveManager>("GUIAchieve", Make.Root());
         achieve.Prefab_Btn_Achieve = (GameObject)Resources.Load("Prefab/Btn_Achieve");
         Make.Fill(achieve);
-        Btn(achieve.transform, achieve.gameObject, "OnBack", -400, 270, "Back");
+        Make.Button("OnBack", achieve.transform, achieve.gameObject, "OnBack", -400, 270, "Back", 140, 60);
     }
 }
