@@ -145,4 +145,28 @@ public class TablesTests : Fresh
         Assert.Null(FormManager.GetSkill(0, 0));
         NoErrors();
     }
+
+    [Fact]
+    public void LevelOneRunsItsEventsInTimeOrderWithRangesAndListsDrawn()
+    {
+        Boot();
+        Data.mLevelSelect = "Level_1";
+        Data.mHeroPlayInfo.Clear();
+        GlobalModule.Instance.LoadSceneN("GameMain");
+        Host.Wait(0.2f);
+        GameManager gm = GameManager.mInstance;
+        Assert.Equal(16, LevelScript.mMaxTick);
+        System.Collections.Generic.List<float> ticks = new System.Collections.Generic.List<float>();
+        System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
+        for (int frame = 0; frame < 30 * 30 && ticks.Count < 6; frame++)
+        {
+            Host.Frames(1);
+            for (; ticks.Count < gm.mEnemyTickCount; ticks.Add(LevelScript.mPercent * LevelScript.mMaxTick))
+                ids.Add(GameObject.Find("Enemy_" + (ticks.Count + 1)).GetComponent<EnemyLogic>().mEnemyData.mID);
+        }
+        float[] times = { 1, 2, 8, 9, 15, 16 };
+        for (int i = 0; i < 6; i++) Assert.InRange(ticks[i], times[i], times[i] + (i == 3 ? 1.1f : 0.1f));
+        Assert.All(ids, id => Assert.InRange(id, 1, 2));
+        NoErrors();
+    }
 }
