@@ -136,7 +136,11 @@ public static class Host
             case "press": Press(num(1), num(2)); return true;
             case "move": Move(num(1), num(2)); return true;
             case "release": Release(); return true;
-            case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); return true;
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(w[1], true, out key)) return false;
+                Key(key);
+                return true;
             case "text": Engine.Print(w[1] + ": " + Text(w[1])); return true;
             case "look": foreach (string s in Look()) Engine.Print(s); return true;
         }
