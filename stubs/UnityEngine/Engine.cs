@@ -186,8 +186,6 @@ namespace UnityEngine
             }
             foreach (Transform t in go.transform) Sync(t.gameObject);
         }
-        internal static void Wake(GameObject go) { Sync(go); }
-        internal static void ActivityChanged(GameObject go, bool was) { Sync(go); }
 
         static MethodInfo FindMethod(Type type, string name, bool hasArg)
         {

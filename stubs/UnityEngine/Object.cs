@@ -61,7 +61,6 @@ namespace UnityEngine
             Attach(mTransform);
             Engine.sObjects.Add(this);
         }
-        internal GameObject(string name, bool noTransform) { this.name = name; }
 
         internal void Attach(Component c)
         {
@@ -80,16 +79,14 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (mActiveSelf == value) return;
-            bool was = activeInHierarchy;
             mActiveSelf = value;
-            Engine.ActivityChanged(this, was);
+            Engine.Sync(this);
         }
 
         public void SetActiveRecursively(bool value)
         {
-            bool was = activeInHierarchy;
             SetAll(this, value);
-            Engine.ActivityChanged(this, was);
+            Engine.Sync(this);
         }
         static void SetAll(GameObject go, bool value)
         {
@@ -121,7 +118,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type);
             Attach(c);
-            Engine.Wake(this);
+            Engine.Sync(this);
             return c;
         }
 
