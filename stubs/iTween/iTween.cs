@@ -12,7 +12,7 @@ public class iTween : MonoBehaviour
 
 	enum Kind
 	{
-		None, Move, ShakeScale, ShakeRotation
+		Move, ShakeScale, ShakeRotation
 	}
 
 	static System.Random sShake = new System.Random(1);
@@ -66,11 +66,6 @@ public class iTween : MonoBehaviour
 	{
 		if (mStopped)
 		{
-			return;
-		}
-		if (mKind == Kind.None)
-		{
-			Stop();
 			return;
 		}
 		if (!mStarted)
