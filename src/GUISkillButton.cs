@@ -318,6 +318,7 @@ public class GUISkillButton : MonoBehaviour
         else if (mIsUsing)
         {
             SetUsing(false);
+            mGameManager.SetUsingSkill(false, null);
         }
     }
 

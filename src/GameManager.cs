@@ -66,6 +66,7 @@ public class GameManager : MonoBehaviour
             if (playInfo.mID == 1)
             {
                 int heroLevel = GameDataCenter.mInstance.GetPlayerTypeLevel(playInfo.mID, 1);
+                GetTower().GetComponent<HeroLogic>().mHeroLevel = heroLevel;
                 CHero hero = FormManager.GetHero(playInfo.mID, heroLevel);
                 int skillID = hero.mSkillList[playInfo.mSelectSkill];
                 // Skill levels are stored as player-type slots 4 + skill index, while slot 1 holds
@@ -148,10 +149,9 @@ public class GameManager : MonoBehaviour
         int skillID = hero.mSkillList[selectSkill];
         int skillLevel = GameDataCenter.mInstance.GetPlayerTypeLevel(heroID, 4 + selectSkill);
 
-        // Indexed as heroID - 1, which relies on skill buttons having been added in hero ID order
-        // from 1 upward with no gaps.
-        Hero_Skill_List[heroID - 1].GetComponent<GUISkillButton>().mHero = player;
-        player.GetComponent<HeroLogic>().mSkillBtn = Hero_Skill_List[heroID - 1];
+        GameObject skillBtn = Hero_Skill_List.Find(btn => btn.GetComponent<GUISkillButton>().mSkillID == skillID);
+        skillBtn.GetComponent<GUISkillButton>().mHero = player;
+        player.GetComponent<HeroLogic>().mSkillBtn = skillBtn;
         player.GetComponent<HeroLogic>().mSkillBtn.SendMessage("EnableSelf");
         return player;
     }

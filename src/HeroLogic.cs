@@ -386,7 +386,6 @@ public class HeroLogic : OOAttackObject
 				Child_LabelHP.text = mHP.ToString ();
 				Child_LabelShild.text = mShild.ToString ();
 				Child_LabelInfo.text = "Lv:" + mHero.mLevel.ToString ();
-				// Both are ints, so bp is 1 at full HP and 0 otherwise, never a fraction.
 				float bp = mHP / mMaxHP;
 				if (Child_HPForeground) {
 						if (bp > 0.6f) {

@@ -160,6 +160,31 @@ public class BattleTests : Fresh
     }
 
     [Fact]
+    public void ASecondTapOnAnArmedSkillDisarmsItAndTheFieldCastsNothing()
+    {
+        Boot();
+        GameManager gm = Battle(1, 10);
+        GUISkillButton button = GameObject.Find("IBtn_Skill_1").GetComponent<GUISkillButton>();
+        Run("click IBtn_Skill_1", "click IBtn_Skill_1");
+        Assert.False(gm.mIsUsingSkill);
+        Run("touch 680 300", "wait 0.5");
+        Assert.Equal(0, button.Child_Mask.fillAmount);
+        Assert.Null(gm.Panel_Game.Find("Object_Bullet(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTowerFightsAtTheLevelBought()
+    {
+        Boot();
+        Data.SetPlayerTypeLevel(1, 1, 2);
+        GameManager gm = Battle(1, 10);
+        Assert.Equal(54, Hero(gm, 0).mHP);
+        Assert.Equal("Lv:2", Text(Hero(gm, 0), "Label_Info"));
+        NoErrors();
+    }
+
+    [Fact]
     public void EscapePausesWithTheSwitchesAndBackSavesForTheMap()
     {
         Boot();
@@ -268,6 +293,27 @@ public class BattleTests : Fresh
         NoErrors();
         Boot();
         Assert.Equal(saved, Data.mData.mMoney);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AHeroRevivedWithAGapInThePartyTakesItsOwnButton()
+    {
+        Boot();
+        FormManager.GetHero(3, 1).mEvaeRate = 0;
+        GameManager gm = Battle(1, 10, 30, 40);
+        Hero(gm, 1).SendMessage("Attack", 9999f);
+        Hero(gm, 0).SendMessage("Attack", 9999f);
+        Run("wait 1.2");
+        Assert.True(gm.Panel_Relife.activeSelf);
+        GameObject.Find("AndroidIAPCallBack").GetComponent<AndroidIAPCallBack>().AndroidBuySuccess("201");
+        HeroLogic archer = Hero(gm, 2);
+        Assert.Equal(3, archer.mHeroID);
+        Assert.Equal("IBtn_Skill_5", archer.mSkillBtn.name);
+        Assert.Same(archer.gameObject, archer.mSkillBtn.GetComponent<GUISkillButton>().mHero);
+        Assert.Equal(1, Time.timeScale);
+        Run("wait 1");
+        Assert.Equal(EPlayerState.Patrol, archer.mState);
         NoErrors();
     }
 
