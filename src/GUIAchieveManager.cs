@@ -12,13 +12,12 @@ public class GUIAchieveManager : MonoBehaviour
 	// Use this for initialization
 		void Start ()
 	{
-		// Only IDs 2 to 7 get rows. Achievement 1 is granted on the hero selection screen.
-		for (int i = 2; i <= 7; i++)
+		for (int i = 1; i <= 7; i++)
 		{
 			GameObject obj = (GameObject)GameObject.Instantiate(Prefab_Btn_Achieve);
 			obj.transform.parent = Panel_AchieveList;
 			obj.transform.localScale = Vector3.one;
-			// Rows are 150 units apart: ID 2 sits at y = 100 and ID 7 at y = -650.
+			// Rows are 150 units apart: ID 1 sits at y = 250 and ID 7 at y = -650.
 			obj.transform.localPosition = new Vector3(0,250-150*(i-1), 0);
 			obj.GetComponent<GUIAchieveBtn>().mAchieveID = i;
 		}

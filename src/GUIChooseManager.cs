@@ -177,6 +177,8 @@ public class GUIChooseManager : MonoBehaviour
 	void OnBack ()
 	{
 		SaveSelect();
+		GlobalModule.Instance.Panel_Guide.HideAll();
+		GlobalModule.Instance.Panel_Guide.HideHelp();
 		GlobalModule.Instance.LoadSceneN("GameMap");
 	}
 

@@ -234,17 +234,15 @@ public class GameDataCenter
     }
 
     /// <summary>
-    /// mLevelSelect is advanced even when no resource exists for the next level and the method
-    /// returns false.
+    /// mLevelSelect is advanced only when a resource exists for the next level.
     /// </summary>
     public bool GoNextLevel()
     {
         int currentLevel = GetCurrentLevel() + 1;
 
-        mLevelSelect = "Level_" + currentLevel;
-
-        if (Resources.Load("Level/" + mLevelSelect) != null)
+        if (Resources.Load("Level/Level_" + currentLevel) != null)
         {
+            mLevelSelect = "Level_" + currentLevel;
             return true;
         }
 
@@ -252,20 +250,20 @@ public class GameDataCenter
     }
 
     /// <summary>
-    /// Heroes 3 and 4 unlock once the current level reaches 11 and 21. This also persists the
+    /// Heroes 3 and 4 unlock once the highest level reached is 11 and 21. This also persists the
     /// unlock flags as a side effect.
     /// </summary>
     public int GetOpenHeroCount()
     {
         int count = 2;
 
-        if (mInstance.GetCurrentLevel() >= HERO_UNLOCK_3)
+        if (mInstance.mData.mCurrentLevel >= HERO_UNLOCK_3)
         {
             mInstance.mData.SetBool("OpenHero_3", true);
             count = 3;
         }
 
-        if (mInstance.GetCurrentLevel() >= HERO_UNLOCK_4)
+        if (mInstance.mData.mCurrentLevel >= HERO_UNLOCK_4)
         {
             mInstance.mData.SetBool("OpenHero_4", true);
             count = 4;

@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml.Serialization;
 
 /// <summary>
-/// Saves an object as XML text in a file (XmlSerializer) and reads it back.
+/// Saves an object as XML text in a file (XmlSerializer), encrypted with DeHack, and reads it back.
 /// </summary>
 public class XmlSaver
 {
@@ -29,12 +29,12 @@ public class XmlSaver
 
 	public void CreateXML(string fileName, string thisData)
 	{
-		File.WriteAllText(fileName, thisData, new UTF8Encoding(false));
+		File.WriteAllText(fileName, DeHack.Encrypt(thisData), new UTF8Encoding(false));
 	}
 
 	public string LoadXML(string fileName)
 	{
-		return File.ReadAllText(fileName, Encoding.UTF8);
+		return DeHack.Decrypt(File.ReadAllText(fileName, Encoding.UTF8));
 	}
 
 	public bool hasFile(string fileName)

@@ -478,4 +478,23 @@ public class BattleTests : Fresh
         Assert.True(gm.Panel_Win.activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void AfterTheLastLevelNextDoesNothingAndReplayReplaysIt()
+    {
+        Boot();
+        Data.mData.mCurrentLevel = 50;
+        GameManager gm = Battle(50, 10);
+        while (!gm.Panel_Win.activeSelf)
+        {
+            KillAll(gm);
+            Run("wait 0.5");
+        }
+        Run("wait 2", "click OnNextLevel", "wait 0.1");
+        Assert.Equal("GameMain", Engine.CurrentScene);
+        Run("click Panel_Win/OnRePlay", "wait 0.1");
+        Assert.Equal("Choose", Engine.CurrentScene);
+        Assert.Equal("Level_50", Data.mLevelSelect);
+        NoErrors();
+    }
 }

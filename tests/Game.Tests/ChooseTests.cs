@@ -18,9 +18,10 @@ public class ChooseTests : Fresh
         Enter(level);
     }
 
-    /// <summary>Opens Choose on the level as a map level button does.</summary>
+    /// <summary>Opens Choose on the level as a map level button does (there only for a level reached).</summary>
     static void Enter(int level)
     {
+        Data.mData.mCurrentLevel = Mathf.Max(Data.mData.mCurrentLevel, level);
         Data.mLevelSelect = "Level_" + level;
         GlobalModule.Instance.LoadSceneN("Choose");
         Host.Wait(0.5f);
@@ -257,16 +258,18 @@ public class ChooseTests : Fresh
     }
 
     [Fact]
-    public void HeroCyclingStaysAmongTheOpenHeroes()
+    public void HeroCyclingOnAReplayGoesThroughAllTheOpenHeroes()
     {
-        OpenLevelUp(11, 3, 0);
+        OpenChoose(25);
+        Enter(5);
+        Run("click IBtn_UpGrade_3", "wait 0.5");
         Shown(3);
+        Run("click OnNextHero");
+        Shown(4);
         Run("click OnNextHero");
         Shown(1);
         Run("click OnPreviousHero");
-        Shown(3);
-        Run("click OnPreviousHero");
-        Shown(2);
+        Shown(4);
         NoErrors();
     }
 
@@ -286,6 +289,21 @@ public class ChooseTests : Fresh
             Run("click Panel_Hero_1/IBtn_HP");
             Assert.Equal(level < 9 ? FormManager.GetPrice("Skill_Lv_" + (level + 1)).ToString() : "Max", Host.Text("Label_Need_Money"));
         }
+        NoErrors();
+    }
+
+    [Fact]
+    public void EscapeOutOfTheTutorialLeavesAMapThatTakesTaps()
+    {
+        Boot();
+        Enter(1);
+        Assert.Equal(Text("Guide_0_0"), Host.Text("Label_Talk"));
+        Run("key Escape", "wait 0.5");
+        Assert.Equal("GameMap", Engine.CurrentScene);
+        Assert.Null(GameObject.Find("Panel_Guide"));
+        TouchAt("OnShopBtn");
+        Host.Wait(0.5f);
+        Assert.Equal("Shop", Engine.CurrentScene);
         NoErrors();
     }
 

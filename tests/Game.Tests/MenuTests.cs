@@ -211,7 +211,7 @@ public class MenuTests : Fresh
     }
 
     [Fact]
-    public void AchievementsListRowsTwoToSeven()
+    public void AchievementsListRowsOneToSeven()
     {
         Boot();
         GameDataCenter.mInstance.SetAchieveOpen(2);
@@ -219,13 +219,15 @@ public class MenuTests : Fresh
         ToMap();
         Run("click OnAchieveBtn", "wait 0.5");
         GUIAchieveBtn[] rows = (GUIAchieveBtn[])UnityEngine.Object.FindObjectsOfType(typeof(GUIAchieveBtn));
-        Assert.Equal(new[] { 2, 3, 4, 5, 6, 7 }, Array.ConvertAll(rows, r => r.mAchieveID));
-        Assert.Equal(Color.white, rows[0].Sprite_Icon.color);
-        Assert.Equal(OStringTable.GetString("Achieve_Finish_2"), rows[0].Label_Percent.text);
-        Assert.Equal(0.5f, rows[3].Sprite_Icon.color.r);
-        Assert.Equal("150/1000", rows[3].Label_Percent.text);
-        Assert.Equal(OStringTable.GetString("Achieve_Title_5"), rows[3].Label_Title.text);
-        Assert.Equal(OStringTable.GetString("Achieve_Award_5"), rows[3].Label_Award.text);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, Array.ConvertAll(rows, r => r.mAchieveID));
+        Assert.Equal("2/4", rows[0].Label_Percent.text);
+        Assert.Equal(OStringTable.GetString("Achieve_Title_1"), rows[0].Label_Title.text);
+        Assert.Equal(Color.white, rows[1].Sprite_Icon.color);
+        Assert.Equal(OStringTable.GetString("Achieve_Finish_2"), rows[1].Label_Percent.text);
+        Assert.Equal(0.5f, rows[4].Sprite_Icon.color.r);
+        Assert.Equal("150/1000", rows[4].Label_Percent.text);
+        Assert.Equal(OStringTable.GetString("Achieve_Title_5"), rows[4].Label_Title.text);
+        Assert.Equal(OStringTable.GetString("Achieve_Award_5"), rows[4].Label_Award.text);
         Run("click OnBack", "wait 0.5");
         Assert.Equal("GameMap", Engine.CurrentScene);
         NoErrors();

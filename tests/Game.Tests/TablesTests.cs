@@ -17,6 +17,7 @@ public class TablesTests : Fresh
         Data.SetPlayerTypeLevel(3, 2, 4);
         Data.mData.SetBool("OpenHero_3", true);
         Data.Save();
+        Assert.DoesNotContain("<mMoney>", File.ReadAllText(SavePath("Save.txt")));
         Boot();
         Assert.Equal(321, Data.mData.mMoney);
         Assert.Equal(7, Data.mData.mCurrentLevel);
@@ -45,8 +46,8 @@ public class TablesTests : Fresh
         Boot();
         Data.AddMoney(500);
         Data.Save();
-        string xml = File.ReadAllText(SavePath("Save.txt"));
-        File.WriteAllText(SavePath("Save.txt"), xml.Replace(Data.mData.mSKey, "another-device"));
+        XmlSaver saver = new XmlSaver();
+        saver.CreateXML(SavePath("Save.txt"), saver.LoadXML(SavePath("Save.txt")).Replace(Data.mData.mSKey, "another-device"));
         Boot();
         Assert.Equal(0, Data.mData.mMoney);
         NoErrors();
