@@ -131,6 +131,14 @@ public static class BattleScenes
         Make.Put(gm.Sprite_ShiFaQuan.transform, field, 0, 0, -50);
         gm.Sprite_ShiFaQuan.alpha = 0;
         for (int i = 0; i < 3; i++) Make.Add<FogLogic>("Fog_" + i, field).gameObject.AddComponent<UITexture>();
+        // The sky behind everything: a quad mesh 3 by 2 (TestMesh), scaled to the screen's height (AutoScaleRenderer).
+        TestMesh sky = Make.Add<MeshFilter>("Backdrop", field, 0, 0).gameObject.AddComponent<TestMesh>();
+        sky.transform.localPosition = new Vector3(0, 0, 300);
+        sky.transform.localScale = new Vector3(320, 320, 1);
+        sky.newVertices = new[] { new Vector3(-1.5f, -1, 0), new Vector3(-1.5f, 1, 0), new Vector3(1.5f, 1, 0), new Vector3(1.5f, -1, 0) };
+        sky.newUV = new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) };
+        sky.newTriangles = new[] { 0, 1, 2, 0, 2, 3 };
+        sky.gameObject.AddComponent<AutoScaleRenderer>();
 
         HeroLogic tower = Hero<HeroJiShiLogic>("Object_Hero_1", field);
         gm.mPlayerList.Add(tower.gameObject);

@@ -16,7 +16,10 @@ public static class BootScene
         Make.Add<AndroidIAPCallBack>("AndroidIAPCallBack", root.transform);
         Make.Add<IOSIapCallBack>("IOSIapCallBack", root.transform);
 
-        GameObject loading = Make.Obj("Panel_Loading", root.transform);
+        // The loading panel sits on a root of its own, scaled by AutoScale1.
+        Transform loadingRoot = Make.Add<UIRoot>("UIRoot_Loading", root.transform).transform;
+        loadingRoot.gameObject.AddComponent<AutoScale1>();
+        GameObject loading = Make.Obj("Panel_Loading", loadingRoot);
         loading.SetActive(false);
         Make.Add<LoadingEye>("LoadingEye", loading.transform, 0, -100);
         UILabel tips = Make.Label("Label_Tips", loading.transform, "", 0, -250);

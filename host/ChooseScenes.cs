@@ -149,6 +149,14 @@ public static class ChooseScenes
         Make.Button("IBtn_Back", t, go, "OnBack", -420, 280, "Back");
         Make.Button("OnPreviousHero", t, go, "OnPreviousHero", -400, 50, "<");
         Make.Button("OnNextHero", t, go, "OnNextHero", -100, 50, ">");
+        // The tower's free upgrades, one per property type.
+        for (int k = 1; k <= 5; k++)
+        {
+            GUILevelUpBtn free = Make.Add<GUILevelUpBtn>("LevelUpBtn_" + k, t, -420 + 110 * (k - 1), -290);
+            free.mHeroLevelType = k;
+            Make.Box(free.gameObject, 100, 40);
+            Make.Label("Label", free.transform);
+        }
         Make.Add<GUIGuideLevelUp>("GUIGuideLevelUp", t);
     }
 }

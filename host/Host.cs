@@ -66,13 +66,13 @@ public static class Host
         return null;
     }
 
-    /// <summary>The mouse down at a screen pixel for a frame, then up, with OnClick to the collider there.</summary>
+    /// <summary>The mouse down at a screen pixel for a frame, then up, with OnClick to the collider that took the press if the release is over it.</summary>
     public static void Touch(float x, float y)
     {
         Press(x, y);
+        GameObject pressed = sPressed;
         Release();
-        GameObject hit = HitAt(x, y);
-        if (hit != null) { hit.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Frames(1); }
+        if (pressed != null && pressed == HitAt(x, y)) { pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Frames(1); }
     }
 
     static GameObject sPressed;

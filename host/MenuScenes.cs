@@ -38,6 +38,12 @@ public static class MenuScenes
         for (int i = 0; i < fns.Length; i++) Make.Button(fns[i], t, t.gameObject, fns[i], -375 + 150 * i, -250, captions[i], 140, 60);
         Make.Button("OnBtnQuitGame", t, t.gameObject, "OnBtnQuitGame", 400, 270, "Quit", 140, 60);
         Make.Button("OnTest", t, t.gameObject, "OnTest", -400, 270, "Delete save", 140, 60);
+        // The title's art: its sprites take the language's art font (GUIArtTextAll), the name its _En sprite (GUIArtSprite).
+        UISprite name = Make.Add<UISprite>("Sprite_Title_Name", t, 0, 150);
+        name.atlas = ResourcesManager.GetDefaultArtFontAtlas();
+        name.spriteName = "Title_Name";
+        name.gameObject.AddComponent<GUIArtSprite>();
+        t.gameObject.AddComponent<GUIArtTextAll>();
 
         GameObject about = title.Panel_About;
         about.transform.localPosition = new Vector3(0, 0, -100);
@@ -137,5 +143,10 @@ public static class MenuScenes
         achieve.Prefab_Btn_Achieve = (GameObject)Resources.Load("Prefab/Btn_Achieve");
         Make.Fill(achieve);
         Make.Button("OnBack", achieve.transform, achieve.gameObject, "OnBack", -400, 270, "Back", 140, 60);
+        // The list is seen through a camera whose viewport is the window between two corners.
+        UIViewport view = Make.Add<Camera>("Camera_List", achieve.transform).gameObject.AddComponent<UIViewport>();
+        view.sourceCamera = Camera.main;
+        view.topLeft = Make.Obj("TopLeft", achieve.transform, -480, 220).transform;
+        view.bottomRight = Make.Obj("BottomRight", achieve.transform, 480, -320).transform;
     }
 }

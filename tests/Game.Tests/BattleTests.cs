@@ -185,6 +185,20 @@ public class BattleTests : Fresh
     }
 
     [Fact]
+    public void TheBackdropIsAQuadMeshScaledToTheScreensHeight()
+    {
+        Boot();
+        GameManager gm = Battle(1, 10);
+        MeshFilter sky = gm.Panel_Game.Find("Backdrop").GetComponent<MeshFilter>();
+        Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, sky.mesh.triangles);
+        Assert.Equal(4, sky.mesh.uv.Length);
+        Screen.width = 1024; Screen.height = 768;
+        Host.Frames(1);
+        Assert.Equal(new Vector3(360, 360, 1), sky.transform.localScale);
+        NoErrors();
+    }
+
+    [Fact]
     public void EscapePausesWithTheSwitchesAndBackSavesForTheMap()
     {
         Boot();

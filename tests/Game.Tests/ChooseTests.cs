@@ -251,6 +251,22 @@ public class ChooseTests : Fresh
         NoErrors();
     }
 
+    [Fact]
+    public void FreeUpgradeButtonsRaiseTheTowerUpToItsLastLevel()
+    {
+        OpenLevelUp(2, 1, 0);
+        Assert.Equal("1-Lv-2_1", Host.Text("LevelUpBtn_2/Label"));
+        TouchAt("LevelUpBtn_2");
+        Assert.Equal("1-Lv-2_2", Host.Text("LevelUpBtn_2/Label"));
+        Assert.Equal(0, Data.mData.mMoney);
+        Data.SetPlayerTypeLevel(1, 1, 5);
+        TouchAt("LevelUpBtn_1");
+        Assert.Equal(5, Data.GetPlayerTypeLevel(1, 1));
+        Boot();
+        Assert.Equal(2, Data.GetPlayerTypeLevel(1, 2));
+        NoErrors();
+    }
+
     static void Shown(int hero)
     {
         Assert.Equal(hero, Data.mLevelUpSelection);

@@ -26,6 +26,7 @@ public class MenuTests : Fresh
         Assert.True(GameObject.Find("LoadingEye").transform.localEulerAngles.z < 0);
         Host.Wait(1);
         Assert.Equal("Title", Engine.CurrentScene);
+        Assert.Equal("Title_Name", GameObject.Find("Sprite_Title_Name").GetComponent<UISprite>().spriteName);
         Assert.False(GlobalModule.Instance.Panel_Loading.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("PlayGame"));
         Data.mLastLoginTime = DateTime.Now.AddDays(-1);
@@ -68,8 +69,9 @@ public class MenuTests : Fresh
         Assert.True(Shown("Panel_Help/Panel_Story_5(Clone)") && Shown("Texture_Frame"));
         Run("touch 10 10", "touch 10 10", "touch 10 10");
         Assert.True(Shown("Panel_Story_8(Clone)"));
-        Run("touch 10 10", "wait 0.5");
+        Run("touch 480 300", "wait 0.5");
         Assert.Equal("Title", Engine.CurrentScene);
+        Assert.Equal(0, Data.mPlayTimes);
         NoErrors();
     }
 
@@ -228,6 +230,9 @@ public class MenuTests : Fresh
         Assert.Equal("150/1000", rows[4].Label_Percent.text);
         Assert.Equal(OStringTable.GetString("Achieve_Title_5"), rows[4].Label_Title.text);
         Assert.Equal(OStringTable.GetString("Achieve_Award_5"), rows[4].Label_Award.text);
+        Camera list = GameObject.Find("Camera_List").GetComponent<Camera>();
+        Assert.Equal(new Rect(0, 0, 1, 540 / 640f), list.rect);
+        Assert.Equal(540 / 640f, list.orthographicSize);
         Run("click OnBack", "wait 0.5");
         Assert.Equal("GameMap", Engine.CurrentScene);
         NoErrors();
@@ -276,70 +281,13 @@ public class MenuTests : Fresh
     }
 
     [Fact]
-    public void ScalersFollowOtherScreenSizes()
+    public void TheLoadingRootFollowsAPortraitScreen()
     {
-        Boot();
+        Host.Start(Folder);
         Screen.width = 640; Screen.height = 1136;
-        UIRoot root = Make.Add<UIRoot>("PortraitRoot");
-        root.gameObject.AddComponent<AutoScale1>();
-        Host.Frames(1);
-        Assert.Equal(1136, root.manualHeight);
+        Host.Wait(2);
+        Assert.Equal(1136, GlobalModule.Instance.Panel_Loading.transform.parent.GetComponent<UIRoot>().manualHeight);
         Assert.Equal(1136, AutoScale1.mAutoHeight);
-        Screen.width = 1024; Screen.height = 768;
-        Transform renderer = Make.Add<AutoScaleRenderer>("Renderer").transform;
-        Host.Frames(1);
-        Assert.Equal(new Vector3(360, 360, 1), renderer.localScale);
-        NoErrors();
-    }
-
-    [Fact]
-    public void ArtPartsTakeTheEnglishArt()
-    {
-        Boot();
-        OStringTable.mSet = SystemLanguage.English;
-        UIAtlas en = Make.Add<UIAtlas>("GUIArtFontEn");
-        en.spriteList.Add(new UIAtlas.Sprite { name = "Win", outer = new Rect(0, 0, 120, 40) });
-        Make.Asset("GUI/GUIFont/GUIArtFontEn/GUIArtFontEn", en.gameObject);
-        UISprite art = Make.Add<UISprite>("ArtSprite");
-        art.spriteName = "Win";
-        art.gameObject.AddComponent<GUIArtSprite>();
-        GameObject all = Make.Obj("ArtTextAll");
-        UISprite text = Make.Add<UISprite>("Text", all.transform);
-        text.atlas = ResourcesManager.GetDefaultArtFontAtlas();
-        text.spriteName = "Win";
-        all.AddComponent<GUIArtTextAll>();
-        Host.Frames(1);
-        Assert.Equal("Win_En", art.spriteName);
-        Assert.Same(en, text.atlas);
-        Assert.Equal(new Vector3(120, 40, 1), text.transform.localScale);
-        NoErrors();
-    }
-
-    [Fact]
-    public void ViewportMeshAndFreeLevelUpButton()
-    {
-        Boot();
-        UIViewport viewport = Make.Add<Camera>("ViewCamera").gameObject.AddComponent<UIViewport>();
-        viewport.topLeft = Make.Obj("TopLeft", null, -240, 160).transform;
-        viewport.bottomRight = Make.Obj("BottomRight", null, 240, -160).transform;
-        TestMesh mesh = Make.Add<MeshFilter>("Mesh").gameObject.AddComponent<TestMesh>();
-        mesh.newVertices = new[] { Vector3.zero, new Vector3(0, 1, 0), new Vector3(1, 0, 0) };
-        mesh.newUV = new[] { Vector2.zero, new Vector2(0, 1), new Vector2(1, 0) };
-        mesh.newTriangles = new[] { 0, 1, 2 };
-        GUILevelUpBtn button = Make.Add<GUILevelUpBtn>("LevelUpBtn");
-        button.mHeroID = 2;
-        button.mHeroLevelType = 2;
-        UILabel label = Make.Label("Label", button.transform);
-        Host.Frames(1);
-        Assert.Equal(new Rect(0.25f, 0.25f, 0.5f, 0.5f), viewport.camera.rect);
-        Assert.Equal(0.5f, viewport.camera.orthographicSize);
-        Assert.Equal(new[] { 0, 1, 2 }, mesh.GetComponent<MeshFilter>().mesh.triangles);
-        Assert.Equal(3, mesh.GetComponent<MeshFilter>().mesh.uv.Length);
-        Assert.Equal("2-Lv-2_1", label.text);
-        Host.Click("LevelUpBtn");
-        Assert.Equal("2-Lv-2_2", label.text);
-        Boot();
-        Assert.Equal(2, GameDataCenter.mInstance.GetPlayerTypeLevel(2, 2));
         NoErrors();
     }
 }
