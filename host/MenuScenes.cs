@@ -47,7 +47,7 @@ public static class MenuScenes
 
         GameObject about = title.Panel_About;
         about.transform.localPosition = new Vector3(0, 0, -100);
-        Make.Label("Label_About", about.transform, "Defend the tower", 0, 100);
+        Make.Label("Label_About", about.transform, "About this game", 0, 100);
         Make.Button("OnCloseAbout", about.transform, t.gameObject, "OnCloseAbout", 0, 0, "", 960, 640);
         about.SetActive(false);
 

@@ -109,11 +109,9 @@ public class OOFormArray
 
 	public int GetInt(int row, int line)
 	{
-		string s = GetString(row, line);
 		int iValue;
-		if(int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out iValue))
-			return iValue;
-		return (int)ParseFloat(s);
+		int.TryParse(GetString(row, line), NumberStyles.Integer, CultureInfo.InvariantCulture, out iValue);
+		return iValue;
 	}
 	public int GetInt(int row)
 	{
@@ -142,10 +140,6 @@ public class OOFormArray
 		bool bValue;
 		return bool.TryParse(GetString(row, line).Trim(), out bValue) && bValue;
 	}
-	public bool GetBool(int row)
-	{
-		return GetBool(row, mCurrentLine);
-	}
 	public bool GetBool(string rowName, string lineKey)
 	{
 		return GetBool(GetRow(rowName), GetLine(lineKey));
@@ -160,7 +154,7 @@ public class OOFormArray
 	}
 
 	/// <summary>
-	/// Inserts an empty line before line (mLineCount appends); keys below it move down one.
+	/// Inserts an empty line before line (mLineCount appends).
 	/// </summary>
 	public void InsertLine(int line)
 	{
@@ -169,26 +163,12 @@ public class OOFormArray
 			column.Insert(line, string.Empty);
 		}
 		mLineCount++;
-		foreach(string key in new List<string>(mLineDic.Keys))
-		{
-			if(mLineDic[key] >= line)
-				mLineDic[key]++;
-		}
 	}
 
 	public void SetString(string value, int row, int line)
 	{
-		if(line < 0 || line >= mLineCount || row < 0)
+		if(line < 0 || line >= mLineCount || row < 0 || row >= mRowCount)
 			return;
-		// A cell past the last column adds empty columns up to it.
-		while(mRowCount <= row)
-		{
-			List<string> column = new List<string>();
-			for(int j = 0 ; j < mLineCount ; j++)
-				column.Add(string.Empty);
-			mData.Add(column);
-			mRowCount++;
-		}
 		mData[row][line] = value;
 	}
 	public void SetString(string value, int row, string key)

@@ -19,7 +19,6 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 	bool mChecked;
-	bool mStarted;
 
 	public bool isChecked
 	{
@@ -30,7 +29,6 @@ public class UICheckbox : MonoBehaviour
 	void Start()
 	{
 		mChecked = startsChecked;
-		mStarted = true;
 	}
 
 	void OnClick()

@@ -54,7 +54,7 @@ namespace UnityEngine
                 Collider c = go.GetComponent<Collider>();
                 if (c == null || !c.enabled || !c.Holds(ray.origin.x, ray.origin.y)) continue;
                 if (hit.collider == null || c.transform.position.z < hit.collider.transform.position.z)
-                    hit = new RaycastHit { collider = c, point = new Vector3(ray.origin.x, ray.origin.y, c.transform.position.z) };
+                    hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }

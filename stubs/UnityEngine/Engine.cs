@@ -253,7 +253,6 @@ namespace UnityEngine
         {
             sInvokes.Add(new Timed { owner = owner, method = method, due = Time.time + time });
         }
-        internal static void CancelInvokes(MonoBehaviour owner) { sInvokes.RemoveAll(t => t.owner == (Object)owner); }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {

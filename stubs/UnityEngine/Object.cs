@@ -171,7 +171,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvokes(this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 
@@ -194,8 +193,6 @@ namespace UnityEngine
             }
         }
         public Transform root { get { return mParent == null ? this : mParent.root; } }
-        public int childCount { get { return mChildren.Count; } }
-        public Transform GetChild(int index) { return mChildren[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(mChildren).GetEnumerator(); }
 
         public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }

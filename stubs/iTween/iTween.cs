@@ -23,7 +23,7 @@ public class iTween : MonoBehaviour
 	float mDelay;
 	float mElapsed;
 	bool mLocal;
-	bool mStarted;
+	bool mBegun;
 	bool mStopped;
 
 	public static Hashtable Hash(params object[] args)
@@ -68,7 +68,7 @@ public class iTween : MonoBehaviour
 		{
 			return;
 		}
-		if (!mStarted)
+		if (!mBegun)
 		{
 			mDelay -= Time.deltaTime;
 			if (mDelay > 0f)
@@ -92,11 +92,11 @@ public class iTween : MonoBehaviour
 
 	void Begin()
 	{
-		mStarted = true;
+		mBegun = true;
 		mFrom = Current();
 		foreach (iTween other in GetComponentsInChildren<iTween>(true))
 		{
-			if (other != this && other.gameObject == gameObject && other.mKind == mKind && other.mStarted && !other.mStopped)
+			if (other != this && other.gameObject == gameObject && other.mKind == mKind && other.mBegun && !other.mStopped)
 			{
 				if (mKind != Kind.Move)
 				{

@@ -239,8 +239,15 @@ public class BattleTests : Fresh
         int money = Data.mData.mMoney, award = FormManager.GetLevelAward(1);
         GameManager gm = Battle(1, 10, 20, 30, 40);
         Watch(gm, 60, () => gm.Panel_Win.activeSelf);
-        Run("wait 3.5");
-        int earned = gm.mEarnMoney;
+        UILabel nested = GameObject.Find("Panel_Win/OnNextLevel/Label").GetComponent<UILabel>();
+        Assert.Equal(0, nested.alpha);
+        Run("wait 1.75");
+        Assert.InRange(nested.alpha, 0.01f, 0.99f);
+        Run("wait 0.5");
+        int earned = gm.mEarnMoney, counted = int.Parse(Host.Text("Label_Win_Earn_Money"));
+        Assert.InRange(counted, 1, earned + award - 1);
+        Run("wait 1.25");
+        Assert.True(nested.alpha >= 1);
         Assert.Equal((earned + award).ToString(), Host.Text("Label_Win_Earn_Money"));
         Assert.Equal(money + earned + award, Data.mData.mMoney);
         Assert.Equal(2, Data.mData.mCurrentLevel);

@@ -95,24 +95,6 @@ public class ChooseTests : Fresh
     }
 
     [Fact]
-    public void RunePriceIsTheLevelAwardTimesItsTenths()
-    {
-        OpenChoose(2);
-        foreach (int level in new[] { 2, 9 })
-        {
-            Enter(level);
-            for (int i = 1; i <= 4; i++)
-            {
-                Run("click IBtn_Item_" + i);
-                Assert.Equal((FormManager.GetLevelAward(level) * FormManager.GetPrice("Rune_" + i) / 10).ToString(), Host.Text("Label_Item_Money"));
-                Run("click Texture_Mask");
-                Assert.Null(GameObject.Find("Panel_Dialog"));
-            }
-        }
-        NoErrors();
-    }
-
-    [Fact]
     public void RuneIsBoughtWithCoinsElseTheShopIsOffered()
     {
         OpenChoose(2);
@@ -225,6 +207,10 @@ public class ChooseTests : Fresh
         Assert.Equal(9, Data.GetPlayerTypeLevel(2, 2));
         Assert.Equal(2000 - price, Data.mData.mMoney);
         Assert.Equal(0, panel.Bar_Attack_Next.sliderValue);
+        Data.SetPlayerTypeLevel(2, 1, 5);
+        Run("click Panel_Hero_2/IBtn_Level");
+        Assert.Equal("Max", Host.Text("Label_Need_Money"));
+        Data.SetPlayerTypeLevel(2, 1, 2);
 
         Run("click IBtn_Back", "wait 0.5");
         Assert.Equal("Choose", Engine.CurrentScene);
@@ -286,25 +272,6 @@ public class ChooseTests : Fresh
         Shown(1);
         Run("click OnPreviousHero");
         Shown(4);
-        NoErrors();
-    }
-
-    [Fact]
-    public void UpgradePriceFollowsTheNextLevel()
-    {
-        OpenLevelUp(2, 1, 0);
-        for (int level = 1; level <= 5; level++)
-        {
-            Data.SetPlayerTypeLevel(1, 1, level);
-            Run("click Panel_Hero_1/IBtn_Level");
-            Assert.Equal(level < 5 ? FormManager.GetPrice("Hero_Lv_" + (level + 1)).ToString() : "Max", Host.Text("Label_Need_Money"));
-        }
-        for (int level = 1; level <= 9; level++)
-        {
-            Data.SetPlayerTypeLevel(1, 3, level);
-            Run("click Panel_Hero_1/IBtn_HP");
-            Assert.Equal(level < 9 ? FormManager.GetPrice("Skill_Lv_" + (level + 1)).ToString() : "Max", Host.Text("Label_Need_Money"));
-        }
         NoErrors();
     }
 

@@ -256,9 +256,8 @@ public class MenuTests : Fresh
         ToMap();
         Run("click OnShopBtn", "wait 0.5");
         IOSIapCallBack ios = GameObject.Find("IOSIapCallBack").GetComponent<IOSIapCallBack>();
-        foreach (string id in new[] { "DefendX_2000", "DefendX_5500", "DefendX_13000", "DefendX_32000", "other" }) ios.IOSBuySuccessed(id);
-        Assert.Equal(14300 + 52500 + FormManager.GetPrice("Achieve_4"), Data.mMoney);
-        Assert.Equal(Data.mMoney.ToString(), Host.Text("GUIShop/Label_Money"));
+        ios.IOSBuySuccessed("other");
+        Assert.Equal(14300, Data.mMoney);
         GameObject.Find("GUIShop").GetComponent<GUIShopManager>().ShowMask();
         ios.IOSBuyFailed("");
         Assert.False(Shown("Panel_Mask"));

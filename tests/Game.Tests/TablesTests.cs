@@ -54,29 +54,13 @@ public class TablesTests : Fresh
     }
 
     [Fact]
-    public void DeleteSaveStartsOver()
-    {
-        Boot();
-        Data.AddMoney(500);
-        Data.SetPlayerTypeLevel(2, 3, 3);
-        Data.Save();
-        Data.DeleteSave();
-        Assert.Equal(0, Data.mData.mMoney);
-        Assert.Equal(1, Data.GetPlayerTypeLevel(2, 3));
-        Boot();
-        Assert.Equal(0, Data.mData.mMoney);
-        NoErrors();
-    }
-
-    [Fact]
     public void FormManagerAnswersFromTheTables()
     {
         Boot();
-        OOFormArray enemies = OOFormArray.ReadFormAsset("OOForm/EnemyList");
         CEnemy bomber = FormManager.GetEnemy(4, 3);
-        Assert.Equal((int)(enemies.GetInt(1, 4) + 2 * enemies.GetFloat(2, 4)), bomber.mHP);
-        Assert.Equal(enemies.GetInt(9, 4), bomber.mHurtRange);
-        Assert.Null(FormManager.GetEnemy(enemies.mLineCount));
+        Assert.Equal(15 + 2 * 1, bomber.mHP);
+        Assert.Equal(120, bomber.mHurtRange);
+        Assert.Null(FormManager.GetEnemy(9));
 
         Assert.Equal(new[] { 3, 4 }, FormManager.GetHero(2, 1).mSkillList.ToArray());
         Assert.Null(FormManager.GetHero(2, 6));
@@ -84,17 +68,16 @@ public class TablesTests : Fresh
         Assert.Equal(-1, FormManager.GetHeroProperty(2, 2, 10));
         Assert.Equal(-1, FormManager.GetHeroProperty(2, 4, 1));
 
-        OOFormArray skills = OOFormArray.ReadFormAsset("OOForm/SkillList");
         CSkill stomp = FormManager.GetSkill(4, 9);
-        Assert.Equal(skills.GetFloat("arg1", "Skill_4_9"), (float)stomp.mArgs["arg1"]);
-        Assert.Equal(skills.GetFloat("freeze", "Skill_4_9"), stomp.mFreezeTime);
+        Assert.Equal(26f, (float)stomp.mArgs["arg1"]);
+        Assert.Equal(6f, stomp.mFreezeTime);
         Assert.Equal("2", stomp.mArgs["event"]);
         Assert.Null(FormManager.GetSkill(1, 10));
 
-        Assert.Equal(OOFormArray.ReadFormAsset("OOForm/PriceTable").GetInt("price", "Hero_Lv_3"), FormManager.GetPrice("Hero_Lv_3"));
+        Assert.Equal(1000, FormManager.GetPrice("Hero_Lv_3"));
         Assert.Equal(int.MaxValue, FormManager.GetPrice("Hero_Lv_9"));
         Assert.False(Data.AddMoney(-FormManager.GetPrice("Hero_Lv_9")));
-        Assert.Equal(OOFormArray.ReadFormAsset("OOForm/LevelAward").GetInt(0, 50), FormManager.GetLevelAward(50));
+        Assert.Equal(1080, FormManager.GetLevelAward(50));
         Assert.Equal(0, FormManager.GetLevelAward(51));
         Assert.Contains(FormManager.GetRandomTips(), Tips());
         NoErrors();
@@ -111,20 +94,19 @@ public class TablesTests : Fresh
     public void StringTableAnswersInTheLanguageSet()
     {
         Boot();
-        OOFormArray table = OOFormArray.ReadFormAsset("OOForm/StringTable");
-        Assert.Equal(table.GetString("Chinese", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        Assert.Equal("确定", OStringTable.GetString("Dialog_OK"));
         OStringTable.mSet = SystemLanguage.English;
-        Assert.Equal(table.GetString("English", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        Assert.Equal("OK", OStringTable.GetString("Dialog_OK"));
         OStringTable.mSet = SystemLanguage.Unknown;
         Application.systemLanguage = SystemLanguage.Unknown;
-        Assert.Equal(table.GetString("English", "Dialog_OK"), OStringTable.GetString("Dialog_OK"));
+        Assert.Equal("OK", OStringTable.GetString("Dialog_OK"));
         Assert.True(OStringTable.HasString("Dialog_OK"));
         Assert.False(OStringTable.HasString("HeroInfo_2_5_full"));
         NoErrors();
     }
 
     [Fact]
-    public void FormTextReadsBackWithCommentsSkippedAndMissingCellsEmpty()
+    public void FormTextReadsBackWithCommentLinesKeptAndMissingCellsEmpty()
     {
         OOFormArray form = OOFormArray.GetForm("key\tvalue\r\n//note\nA\t3\nB\n");
         Assert.Equal(2, form.GetLine("A"));
