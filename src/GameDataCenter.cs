@@ -238,11 +238,11 @@ public class GameDataCenter
     /// </summary>
     public bool GoNextLevel()
     {
-        int currentLevel = GetCurrentLevel() + 1;
+        string nextLevel = "Level_" + (GetCurrentLevel() + 1);
 
-        if (Resources.Load("Level/Level_" + currentLevel) != null)
+        if (Resources.Load("Level/" + nextLevel) != null)
         {
-            mLevelSelect = "Level_" + currentLevel;
+            mLevelSelect = nextLevel;
             return true;
         }
 
