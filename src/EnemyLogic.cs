@@ -188,10 +188,11 @@ public class EnemyLogic : OOAttackObject
             {
                 p.SendMessage("Attack", GetAttack());
             }
-            // KillZombie runs before EventDie, and StatePlayingAttacking later destroys the object
-            // once the clip ends.
+            // KillZombie runs before EventDie. The Die state keeps later hits from paying again, and
+            // StateDie destroys the object once the clip ends.
             mGameManager.KillZombie(gameObject);
             EventDie();
+            mState = EEnemyState.Die;
         }
         else if (mEnemyData.mAttackType == 2)
         {
@@ -553,6 +554,9 @@ public class EnemyLogic : OOAttackObject
 
     public override void Attack(float attackValue)
     {
+        if (mState == EEnemyState.Die)
+            return;
+
         mGameManager.CreatePopText(gameObject, "-" + attackValue.ToString(), Color.red);
 
         // EventDie runs before PlayDie, so coins and the kill count are granted at the moment HP
@@ -672,6 +676,9 @@ public class EnemyLogic : OOAttackObject
     {
         // A shorter freeze does not replace a longer active one.
         if (mState == EEnemyState.Stuning && freezeTime < mFreezeTick)
+            return;
+
+        if (mState == EEnemyState.Die)
             return;
 
         mState = EEnemyState.Stuning;

@@ -218,7 +218,7 @@ public class GUIDragMap : MonoBehaviour {
                 mTouch_2 = Input.touches[1].position;
                 mIsScaling = true;
                 mTouchPich = Vector2.Distance(mTouch_1, mTouch_2);
-                mScalePoint = Vector2.Lerp(mTouch_1, mTouch_2, 0.5f);
+                mScalePoint = GetPosition(Vector2.Lerp(mTouch_1, mTouch_2, 0.5f));
                 mCurrentScale = transform.localScale.x;
                 mScaleMapPoint = transform.localPosition;
             }
@@ -237,12 +237,14 @@ public class GUIDragMap : MonoBehaviour {
 
             Vector2 position;
             position = new Vector2();
-            // Scales the map about the screen midpoint of the pinch: e.g. midpoint 100, map at 0,
-            // scale halving gives 100 - 100 * 0.5 = 50.
+            // Scales the map about the pinch midpoint in the map's parent space: e.g. midpoint 100,
+            // map at 0, scale halving gives 100 - 100 * 0.5 = 50.
             position.x = mScalePoint.x - (mScalePoint.x - mScaleMapPoint.x) * (scale / mCurrentScale);
             position.y = mScalePoint.y - (mScalePoint.y - mScaleMapPoint.y) * (scale / mCurrentScale);
 
             transform.localPosition = new Vector3(position.x, position.y, 0);
+            // The pinch owns the map; the drag starts afresh from here once a finger lifts.
+            mIsDraging = false;
         }
 
         if (mIsDraging) {

@@ -274,12 +274,11 @@ public class GameDataCenter
 
     public void Login()
     {
-        // Compares only DayOfYear, so a login on the same day of a different year counts as
-        // already logged in. Across New Year the difference is negative, which resets the streak.
-        if (mData.mLastLoginTime.DayOfYear != DateTime.Now.DayOfYear)
+        // Compares whole dates, so the streak carries on across New Year.
+        if (mData.mLastLoginTime.Date != DateTime.Now.Date)
         {
             mCanTodayLogin = true;
-            if (DateTime.Now.DayOfYear - mData.mLastLoginTime.DayOfYear == 1)
+            if ((DateTime.Now.Date - mData.mLastLoginTime.Date).Days == 1)
             {
                 mData.mContinueDay++;
 

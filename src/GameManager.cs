@@ -536,8 +536,8 @@ public class GameManager : MonoBehaviour
         CEnemy data = FormManager.GetEnemy(enemyID, enemyLevel);
         if (data == null)
         {
-            // On unknown enemy data the object created above is left in the scene, not added to
-            // mEnemyList and never positioned.
+            // On unknown enemy data the object created above is destroyed again.
+            Destroy(enemy);
             return;
         }
 
@@ -972,6 +972,7 @@ public class GameManager : MonoBehaviour
 
     public void ReLifeGame()
     {
+        CancelInvoke("RelifePauseGame");
         HideMask();
         Panel_Relife.SetActive(false);
         // All enemies are hit for 9999 first so revived heroes do not come back among live
@@ -1020,6 +1021,7 @@ public class GameManager : MonoBehaviour
 
     public void OnCloseRelife()
     {
+        CancelInvoke("RelifePauseGame");
         Time.timeScale = 1f;
         Panel_Relife.SetActive(false);
         ShowLose();

@@ -106,8 +106,8 @@ public class HeroAnimationControl : SpriteAnimationControl {
     {
         if (Random.value < 0.5f)
         {
-            // Both branches scale by the first attack clip's length, for example length 0.5 and
-            // timeScale 1 plays at 0.5x speed.
+            // Each branch scales by its own clip's length, for example length 0.5 and timeScale 1
+            // plays at 0.5x speed.
             mAnimation.timeScale = group.mAttack.length / timeScale;
             Play(EPlayerAnimation.Animation_Attack);
 
@@ -116,7 +116,7 @@ public class HeroAnimationControl : SpriteAnimationControl {
         }
         else
         {
-            mAnimation.timeScale = group.mAttack.length / timeScale;
+            mAnimation.timeScale = group.mAttack2.length / timeScale;
             Play(EPlayerAnimation.Animation_Attack2);
 
             mHero.SendMessage("SetAttackID", 2);

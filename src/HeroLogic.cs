@@ -90,6 +90,7 @@ public class HeroLogic : OOAttackObject
 		/// </summary>
 		public void SetUsingSkill2 (Vector3 skillPoint, GameObject skillBtn)
 		{
+				mSkillBtn = skillBtn;
 				FacePoint (skillPoint);
 				PlayUsingSkill ();
 		}
@@ -222,7 +223,8 @@ public class HeroLogic : OOAttackObject
 		public void SetSpecialArrowCount (int count)
 		{
 				mSpecialArrowCount = count;
-				// Special arrows expire 4 seconds after being granted, even if unused.
+				// Special arrows expire 4 seconds after the latest grant, even if unused.
+				CancelInvoke ("ClearSpecialArrow");
 				Invoke ("ClearSpecialArrow", 4);
 		}
 

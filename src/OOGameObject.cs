@@ -69,9 +69,9 @@ public class OOGameObject : MonoBehaviour
 	public void MoveToward(float x, float y, float speed){}
 
 	public void MoveToward(GameObject obj, float speed){
-		float fAngle = Vector2.Angle(new Vector2(transform.localPosition.x, transform.localPosition.y),new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y));
-		float fDistanceX = Mathf.Cos(fAngle) * speed * Time.deltaTime;
-		float fDistanceY = Mathf.Sin(fAngle) * speed * Time.deltaTime;
+		float fAngle = GetAngleXY(obj.transform.localPosition) * Mathf.PI / 180;
+		float fDistanceX = Mathf.Cos(fAngle) * speed;
+		float fDistanceY = Mathf.Sin(fAngle) * speed;
 		MoveXY(fDistanceX, fDistanceY);
 	}
 	

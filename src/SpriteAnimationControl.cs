@@ -93,7 +93,7 @@ public class SpriteAnimationControl : MonoBehaviour {
 	/// <param name="animationName">动作名称</param>
 	public void Play(string animationName)
 	{
-		if (animationName == mPlayingAnimation) {
+		if (animationName == mPlayingAnimation && mAnimation.isPlaying) {
 			Play ();
 		} else {
 			mIsPausing = false;

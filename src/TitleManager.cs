@@ -42,6 +42,7 @@ public class TitleManager : MonoBehaviour {
 		// press.
 		if(GameDataCenter.mInstance.mData.mPlayTimes == 0)
 		{
+			mIsLoading = true;
 			GameDataCenter.mInstance.mHelpJumpType = 1;
 			GlobalModule.Instance.LoadSceneN("Help");
 		}

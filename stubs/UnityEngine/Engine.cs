@@ -254,6 +254,11 @@ namespace UnityEngine
             sInvokes.Add(new Timed { owner = owner, method = method, due = Time.time + time });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            sInvokes.RemoveAll(t => ReferenceEquals(t.owner, owner) && t.method == method);
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Timed t = new Timed { owner = owner, routine = routine };

@@ -270,13 +270,14 @@ public class BattleTests : Fresh
         NoErrors();
     }
 
-    /// <summary>Brings the tower down with a runner (key 2) and waits for the revive offer to pause the game.</summary>
-    static void Fall(GameManager gm)
+    /// <summary>Brings the tower down with a runner (key 2) and, if settle, waits for the revive offer to pause the game.</summary>
+    static void Fall(GameManager gm, bool settle = true)
     {
         Host.Wait(0.1f);
         Hero(gm, 0).mHP = 1;
         Run("key Alpha2");
         Watch(gm, 20, () => gm.Panel_Relife.activeSelf);
+        if (!settle) return;
         Run("wait 1.2");
         Assert.True(gm.Panel_Relife.activeSelf);
         Assert.Equal(0, Time.timeScale);
@@ -300,11 +301,12 @@ public class BattleTests : Fresh
         Assert.Equal(50, Hero(gm, 0).mHP);
         Assert.Equal(1, GameObject.Find("Bar_Tower_HP").GetComponent<UISlider>().sliderValue);
 
-        Fall(gm);
+        Fall(gm, false);
         Run("click OnCloseRelife");
         Assert.True(gm.Panel_Lose.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Run("wait 3.5");
+        Assert.Equal(1, Time.timeScale);
         Assert.True(gm.mEarnMoney > 0);
         Assert.Equal(gm.mEarnMoney.ToString(), Host.Text("Label_Lose_Earn_Money"));
         int saved = money + gm.mEarnMoney;
@@ -409,7 +411,7 @@ public class BattleTests : Fresh
     }
 
     [Fact]
-    public void StunAndFreezeHoldAnEnemyForTheirTime()
+    public void StunAndFreezeHoldAnEnemyForTheirTimeAndADeadOneNeitherRisesNorPaysAgain()
     {
         Boot();
         GameManager gm = Battle(1, 10);
@@ -431,6 +433,16 @@ public class BattleTests : Fresh
         x = enemy.transform.localPosition.x;
         Run("wait 0.5");
         Assert.True(enemy.transform.localPosition.x < x);
+        int kills = Data.mData.mKillZombie;
+        enemy.SendMessage("Attack", 9999f);
+        int coins = gm.mEarnMoney;
+        enemy.SendMessage("Attack", 5f);
+        enemy.SendMessage("FreezeAttack", 5f);
+        Assert.Equal(kills + 1, Data.mData.mKillZombie);
+        Assert.Equal(coins, gm.mEarnMoney);
+        Assert.Equal(EEnemyState.Die, enemy.mState);
+        Run("wait 1");
+        Assert.False(enemy);
         NoErrors();
     }
 
@@ -445,8 +457,15 @@ public class BattleTests : Fresh
         Hero(gm, 2).PlayOver();
         gm.mPlayerList[1].transform.localPosition = new Vector3(60, -130, 0);
         gm.mPlayerList[2].transform.localPosition = new Vector3(200, -130, 0);
+        int kills = Data.mData.mKillZombie;
         EnemyLogic bomber = Enemy(gm, 1, 4, 1, -300);
-        Watch(gm, 15, () => !bomber);
+        for (int i = 0; i < 450 && Data.mData.mKillZombie == kills; i++) Host.Frames(1);
+        int coins = gm.mEarnMoney;
+        bomber.SendMessage("Attack", 9999f);
+        Watch(gm, 2, () => !bomber);
+        Assert.False(bomber);
+        Assert.Equal(kills + 1, Data.mData.mKillZombie);
+        Assert.Equal(coins, gm.mEarnMoney);
         Assert.Empty(gm.mEnemyList);
         Assert.Equal(42, Hero(gm, 0).mHP);
         Assert.Equal(17, Hero(gm, 1).mHP);
