@@ -460,6 +460,7 @@ public class BattleTests : Fresh
         int kills = Data.mData.mKillZombie;
         EnemyLogic bomber = Enemy(gm, 1, 4, 1, -300);
         for (int i = 0; i < 450 && Data.mData.mKillZombie == kills; i++) Host.Frames(1);
+        Assert.True(bomber);
         int coins = gm.mEarnMoney;
         bomber.SendMessage("Attack", 9999f);
         Watch(gm, 2, () => !bomber);
