@@ -69,10 +69,7 @@ public class OOGameObject : MonoBehaviour
 	public void MoveToward(float x, float y, float speed){}
 
 	public void MoveToward(GameObject obj, float speed){
-		float fAngle = GetAngleXY(obj.transform.localPosition) * Mathf.PI / 180;
-		float fDistanceX = Mathf.Cos(fAngle) * speed;
-		float fDistanceY = Mathf.Sin(fAngle) * speed;
-		MoveXY(fDistanceX, fDistanceY);
+		MoveTowardAngle(GetAngleXY(obj.transform.localPosition), speed);
 	}
 	
 	/// <summary>
